@@ -1,0 +1,25 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.Outlook
+{
+  /// <summary>
+  /// The numbers must match Outlook's values. 8 to 10 are not declared.
+  /// </summary>
+  [Serializable]
+  [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlItemType")]
+  public enum OlItemType
+  {
+    olMailItem = 0,
+    olAppointmentItem = 1,
+    olContactItem = 2,
+    olTaskItem = 3,
+    olJournalItem = 4,
+    olNoteItem = 5,
+    olPostItem = 6,
+    olDistributionListItem = 7,
+    olMobileItemSMS = 11,
+    olMobileItemMMS = 12,
+  }
+}
