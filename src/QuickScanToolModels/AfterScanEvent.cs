@@ -1,0 +1,9 @@
+namespace QuickScanToolModels.Profile
+{
+    public enum AfterScanEvent
+    {
+        NONE,
+        OPEN_FILE,
+        OPEN_FILE_LOCATION
+    }
+}

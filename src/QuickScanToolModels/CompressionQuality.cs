@@ -1,0 +1,9 @@
+namespace QuickScanToolModels.Profile
+{
+    public enum CompressionQuality
+    {
+        LOW,
+        MED,
+        HIGH
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuickScanToolModels.Profile
+{
+    public enum Resolution
+    {
+        RES_200,
+        RES_300
+    }
+}
