@@ -3,6 +3,7 @@
 using System.IO;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
+using PdfSharp.UniversalAccessibility;
 
 namespace PDFLibWrapper
 {
@@ -38,10 +39,20 @@ namespace PDFLibWrapper
             PdfPage page = document.AddPage();
             page.Width = XUnit.FromPoint(width * 72.0 / dpi);
             page.Height = XUnit.FromPoint(height * 72.0 / dpi);
+            XRect area = new XRect(0, 0, page.Width.Point, page.Height.Point);
             using (XImage image = XImage.FromStream(jpeg))
             using (XGraphics graphics = XGraphics.FromPdfPage(page))
             {
-                graphics.DrawImage(image, 0, 0, page.Width.Point, page.Height.Point);
+                // PDF/A is tagged: what is drawn must stand in a structure element.
+                if (document.IsPdfA)
+                {
+                    UAManager.ForDocument(document).StructureBuilder.BeginElement(PdfIllustrationElementTag.Figure, "Scanned page", area);
+                }
+                graphics.DrawImage(image, area);
+                if (document.IsPdfA)
+                {
+                    UAManager.ForDocument(document).StructureBuilder.End();
+                }
             }
         }
     }
