@@ -77,7 +77,7 @@ namespace QuickScanToolPostProcess.Tests
             Assert.True(new PDFConverter().Convert(Profile(false), folder));
 
             Assert.Equal(new[] { "Scan.pdf" }, Pages.Names(folder));
-            Assert.Equal(3, Pages.PdfPageCount(Path.Combine(folder, "Scan.pdf")));
+            Assert.Equal(3, Pages.PdfPageWidths(Path.Combine(folder, "Scan.pdf")).Length);
         }
 
         [Fact]
@@ -88,8 +88,8 @@ namespace QuickScanToolPostProcess.Tests
             Assert.True(new PDFConverter().Convert(Profile(true), folder));
 
             Assert.Equal(new[] { "Scan_1.pdf", "Scan_2.pdf" }, Pages.Names(folder));
-            Assert.Equal(1, Pages.PdfPageCount(Path.Combine(folder, "Scan_1.pdf")));
-            Assert.Equal(1, Pages.PdfPageCount(Path.Combine(folder, "Scan_2.pdf")));
+            Assert.Equal(1, Pages.PdfPageWidths(Path.Combine(folder, "Scan_1.pdf")).Length);
+            Assert.Equal(1, Pages.PdfPageWidths(Path.Combine(folder, "Scan_2.pdf")).Length);
         }
 
         [Fact]

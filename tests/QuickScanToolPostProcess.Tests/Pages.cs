@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 
 namespace QuickScanToolPostProcess.Tests
@@ -49,11 +51,14 @@ namespace QuickScanToolPostProcess.Tests
             }
         }
 
-        public static int PdfPageCount(string file)
+        /// <summary>
+        /// The width of each page of a PDF, in points.
+        /// </summary>
+        public static double[] PdfPageWidths(string file)
         {
             using (var document = PdfReader.Open(file, PdfDocumentOpenMode.Import))
             {
-                return document.PageCount;
+                return document.Pages.Cast<PdfPage>().Select(page => page.Width.Point).ToArray();
             }
         }
     }

@@ -48,11 +48,14 @@ namespace QuickScanToolPostProcess.Tests
         public void TIF_SINGLEWritesOnePDFOfAllPages()
         {
             Profile profile = Profile(FileFormat.TIF_SINGLE, false);
+            profile.Resolution = Resolution.RES_300;
 
             Assert.True(PostProcess.Process(profile, Pages.Make(2)));
 
             Assert.Equal(new[] { "Scan.pdf" }, Pages.Names(profile.FolderDestination));
-            Assert.Equal(2, Pages.PdfPageCount(Path.Combine(profile.FolderDestination, "Scan.pdf")));
+            // HPDFConverter sizes the 60-pixel pages at the profile's 300 dpi.
+            double width = 60 * 72 / 300.0;
+            Assert.Equal(new[] { width, width }, Pages.PdfPageWidths(Path.Combine(profile.FolderDestination, "Scan.pdf")));
         }
 
         [Fact]
