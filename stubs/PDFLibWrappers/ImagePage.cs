@@ -44,15 +44,10 @@ namespace PDFLibWrapper
             using (XGraphics graphics = XGraphics.FromPdfPage(page))
             {
                 // PDF/A is tagged: what is drawn must stand in a structure element.
-                if (document.IsPdfA)
-                {
-                    UAManager.ForDocument(document).StructureBuilder.BeginElement(PdfIllustrationElementTag.Figure, "Scanned page", area);
-                }
+                StructureBuilder structure = document.IsPdfA ? UAManager.ForDocument(document).StructureBuilder : null;
+                structure?.BeginElement(PdfIllustrationElementTag.Figure, "Scanned page", area);
                 graphics.DrawImage(image, area);
-                if (document.IsPdfA)
-                {
-                    UAManager.ForDocument(document).StructureBuilder.End();
-                }
+                structure?.End();
             }
         }
     }
