@@ -15,6 +15,8 @@ namespace HCPDFLibWrapper
     /// </summary>
     public class HCPDFLibWrapperClass
     {
+        private static readonly ImageCodecInfo jpegCodec = ImageCodecInfo.GetImageEncoders().First(codec => codec.FormatID == ImageFormat.Jpeg.Guid);
+
         private PdfDocument document;
         private string file;
         private int quality;
@@ -34,7 +36,6 @@ namespace HCPDFLibWrapper
 
         public void AddImage(string bmpFile)
         {
-            ImageCodecInfo jpegCodec = ImageCodecInfo.GetImageEncoders().First(codec => codec.FormatID == ImageFormat.Jpeg.Guid);
             using (Bitmap bitmap = new Bitmap(bmpFile))
             using (EncoderParameters parameters = new EncoderParameters(1))
             using (MemoryStream jpeg = new MemoryStream())
