@@ -59,6 +59,20 @@ namespace QuickScanToolPostProcess.Tests
         }
 
         [Fact]
+        public void TIF_SINGLEKeepsMoreDetailAtAHigherCompressionQuality()
+        {
+            long[] sizes = new[] { CompressionQuality.MED, CompressionQuality.HIGH }.Select(quality =>
+            {
+                Profile profile = Profile(FileFormat.TIF_SINGLE, false);
+                profile.CompressionQuality = quality;
+                Assert.True(PostProcess.Process(profile, Pages.Make(2)));
+                return new FileInfo(Path.Combine(profile.FolderDestination, "Scan.pdf")).Length;
+            }).ToArray();
+
+            Assert.True(sizes[0] < sizes[1], $"MED gave {sizes[0]} bytes, HIGH {sizes[1]}");
+        }
+
+        [Fact]
         public void JPEGWithSeparationCopiesEveryPage()
         {
             Profile profile = Profile(FileFormat.JPEG, true);

@@ -55,7 +55,7 @@ namespace QuickScanToolPostProcess.Converter
                         quality = 25;
                         break;
                     case CompressionQuality.HIGH:
-                        quality = 15;
+                        quality = 95;
                         break;
                     case CompressionQuality.MED:
                         quality = 75;
