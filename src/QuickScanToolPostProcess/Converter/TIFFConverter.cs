@@ -60,7 +60,9 @@ namespace QuickScanToolPostProcess.Converter
                 bool isFileSeparated = profile.FileSeparation;
 
                 DirectoryInfo source = new DirectoryInfo(tempLocation);
-                FileInfo[] filesInTempDir = source.GetFiles();
+                // Pages are taken in numeric order, a shorter name first, so "2.jpeg" comes
+                // before "10.jpeg".
+                FileInfo[] filesInTempDir = source.GetFiles().OrderBy(file => file.Name.Length).ThenBy(file => file.Name, StringComparer.Ordinal).ToArray();
                 // The count is taken after the JPEG step, so it matches the number of .jpeg files
                 // DeleteTempFiles removes.
                 int fileCount = filesInTempDir.Length;
@@ -104,6 +106,18 @@ namespace QuickScanToolPostProcess.Converter
                                 }
                             }
                         }
+
+                        // Flush closes the multi-page file after its last page. A single page takes
+                        // no SaveAdd, and disposing the first image ends its file.
+                        if (fileCount > 1)
+                        {
+                            using (EncoderParameters flush = new EncoderParameters(1))
+                            {
+                                flush.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long)EncoderValue.Flush);
+                                firstTiff.SaveAdd(flush);
+                            }
+                        }
+                        firstTiff.Dispose();
 
                         bytes = memoryTIFF.ToArray();
                     }
