@@ -80,7 +80,7 @@ namespace QuickScanToolPostProcess.Converter
         /// </summary>
         public static ImageCodecInfo GetEncoderInfo(ImageFormat format)
         {
-            ImageCodecInfo[] encoders = ImageCodecInfo.GetImageDecoders();
+            ImageCodecInfo[] encoders = ImageCodecInfo.GetImageEncoders();
             foreach (ImageCodecInfo encoder in encoders)
                 if (encoder.FormatID == format.Guid)
                     return encoder;
