@@ -53,9 +53,9 @@ namespace QuickScanToolPostProcess.Converter
             {
                 if (Directory.Exists(tempLocation))
                 {
-                    string[] filesInTempodraryFolder = Directory.GetFiles(tempLocation);
+                    string[] filesInTemporaryFolder = Directory.GetFiles(tempLocation);
 
-                    foreach (string filename in filesInTempodraryFolder)
+                    foreach (string filename in filesInTemporaryFolder)
                     {
 
                         string baseFileName = Path.GetFileName(filename);
