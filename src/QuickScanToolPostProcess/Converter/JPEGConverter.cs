@@ -61,15 +61,11 @@ namespace QuickScanToolPostProcess.Converter
 
                 ImageCodecInfo jpgEncoder = GetEncoderInfo(ImageFormat.Jpeg);
 
-                System.Drawing.Imaging.Encoder myEncoder =
-                    System.Drawing.Imaging.Encoder.Quality;
-
                 EncoderParameters myEncoderParameters = new EncoderParameters(1);
 
                 // profile.Quality goes to the JPEG quality setting, which GDI+ reads on a 0–100
                 // scale.
-                EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, (long)profile.Quality);
-                myEncoderParameters.Param[0] = myEncoderParameter;
+                myEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, profile.Quality);
 
                 string jpegFile = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + string.Format(".{0}", FileFormat.JPEG.ToString().ToLower()));
                 bmp1.Save(jpegFile, jpgEncoder, myEncoderParameters);
