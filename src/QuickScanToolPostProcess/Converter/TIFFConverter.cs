@@ -136,7 +136,7 @@ namespace QuickScanToolPostProcess.Converter
                         {
                             byte[] bytes = null;
 
-                            using (Bitmap imagex = (Bitmap)Image.FromFile(filesInTempDir[i].FullName))
+                            using (Image imagex = Image.FromFile(filesInTempDir[i].FullName))
                             {
                                 using (var stream = new MemoryStream())
                                 {
@@ -150,11 +150,8 @@ namespace QuickScanToolPostProcess.Converter
                                     string destination = Path.Combine(tempLocation, filesInTempDir[i].Name.Split('.')[0] + "." + FileFormat.TIF.ToString().ToLower());
                                     File.WriteAllBytes(destination, bytes);
 
-                                    bytes = null;
-                                    destination = null;
                                     img.Dispose();
                                 }
-                                imagex.Dispose();
                             }
                         }
                     }
