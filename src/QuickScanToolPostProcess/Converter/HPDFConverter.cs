@@ -108,8 +108,6 @@ namespace QuickScanToolPostProcess.Converter
                         wrapper.Close();
                     }
 
-
-                    wrapper = null;
                     // Removes the .bmp and .jpeg intermediates so that RenameFile sees only the
                     // PDFs.
                     DeleteTempFiles(fileCount, tempLocation);

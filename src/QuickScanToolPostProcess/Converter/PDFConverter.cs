@@ -61,9 +61,6 @@ namespace QuickScanToolPostProcess.Converter
                         throw new Exception("No files found.");
                     }
 
-                    source = null;
-                    filesInTempDir = null;
-
                     for (int i = 1; i <= fileCount; i++)
                     {
                         string BMPfile = Path.Combine(tempLocation, string.Format("{0}.{1}", i, FileFormat.BMP.ToString().ToLower()));
@@ -85,7 +82,6 @@ namespace QuickScanToolPostProcess.Converter
                     // output is left for RenameFile.
                     DeleteTempFiles(fileCount, tempLocation);
                     wrapper.ClosePDFLib();
-                    wrapper = null;
                 }
                 else
                 {
