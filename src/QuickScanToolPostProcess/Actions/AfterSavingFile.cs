@@ -22,7 +22,7 @@ namespace QuickScanToolPostProcess.Actions
                 format = FileFormat.PDF.ToString().ToLower();
             }
 
-            string filename = profile.FileName + format;
+            string filename;
             // The expected name follows BaseConverter.RenameFile. With separation the first page
             // is targeted, e.g. FileName "Scan" gives "Scan_1.pdf"; otherwise it is "Scan.pdf".
             if(profile.FileSeparation)
