@@ -57,7 +57,7 @@ namespace QuickScanToolPostProcess.Converter
             log.Info("[PostProcess][JPEGConversion] Converting image");
             try
             {
-                Bitmap bmp1 = new Bitmap(file);
+                Bitmap bitmap = new Bitmap(file);
 
                 ImageCodecInfo jpgEncoder = GetEncoderInfo(ImageFormat.Jpeg);
 
@@ -68,10 +68,10 @@ namespace QuickScanToolPostProcess.Converter
                 myEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, profile.Quality);
 
                 string jpegFile = Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + string.Format(".{0}", FileFormat.JPEG.ToString().ToLower()));
-                bmp1.Save(jpegFile, jpgEncoder, myEncoderParameters);
+                bitmap.Save(jpegFile, jpgEncoder, myEncoderParameters);
                 // The Bitmap holds the source file open until disposed, so it must be disposed
                 // before File.Delete.
-                bmp1.Dispose();
+                bitmap.Dispose();
                 File.Delete(file);
             }
             catch (Exception ex)

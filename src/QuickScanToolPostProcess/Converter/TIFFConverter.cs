@@ -80,14 +80,14 @@ namespace QuickScanToolPostProcess.Converter
                     {
                         for (int i = 0; i < filesInTempDir.Length; i++)
                         {
-                            using (Image imagex = Image.FromFile(filesInTempDir[i].FullName))
+                            using (Image page = Image.FromFile(filesInTempDir[i].FullName))
                             {
 
                                 using (var stream = new MemoryStream())
                                 {
                                     // Each page is re-encoded as TIFF in memory before being added
                                     // to the output.
-                                    imagex.Save(stream, ImageFormat.Tiff);
+                                    page.Save(stream, ImageFormat.Tiff);
 
                                     // The first page starts the multi-frame output. Every later
                                     // page is appended to the image SaveImages returned for it.
@@ -136,11 +136,11 @@ namespace QuickScanToolPostProcess.Converter
                         {
                             byte[] bytes = null;
 
-                            using (Image imagex = Image.FromFile(filesInTempDir[i].FullName))
+                            using (Image page = Image.FromFile(filesInTempDir[i].FullName))
                             {
                                 using (var stream = new MemoryStream())
                                 {
-                                    imagex.Save(stream, ImageFormat.Tiff);
+                                    page.Save(stream, ImageFormat.Tiff);
 
                                     Image img = Image.FromStream(stream);
                                     img = SaveImages(codecInfo, memoryTIFF, img, null);
